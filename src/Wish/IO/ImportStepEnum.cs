@@ -1,0 +1,16 @@
+namespace Wish.IO
+{
+    /// <summary>
+    /// Members are declared in the order the paragraph gives for staged import: read, temp, check,
+    /// write.
+    /// </summary>
+    public enum ImportStepEnum
+    {
+        ReadExcel,
+        WriteToTemp,
+        CheckDatabase,
+        WriteToDatabase,
+    }
+
+    public delegate void ImportStepHandler(ImportStepEnum step, int recordcount);
+}
