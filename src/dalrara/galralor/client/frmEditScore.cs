@@ -357,14 +357,14 @@ namespace dalrara.galralor.client
                                 case "M8001K":
                                     // A bonus greater than zero is shown as "score+bonus" and also
                                     // counted in the total.
-                                    cs8001k = SysGlobal.gCalculator.CalcWithAddition(float.Parse(txtM8001K.Text), Classes.StandardItem.M1000, mGrade, mSex, out tjyyf);
+                                    cs8001k = SysGlobal.gCalculator.CalcWithAddition(float.Parse(txtM8001K.Text), Classes.StandardItem.M1000, mGrade, mSex, ref tjyyf);
                                     if (tjyyf > 0)
                                         labSM8.Text = string.Format("{0}+{1}", cs8001k, tjyyf);
                                     else
                                         labSM8.Text = cs8001k.ToString();
                                     break;
                                 case "OneMinute":
-                                    csBodyUp = SysGlobal.gCalculator.CalcWithAddition(float.Parse(txtOneMinute.Text), Classes.StandardItem.BodyUp, mGrade, mSex, out yylfz);
+                                    csBodyUp = SysGlobal.gCalculator.CalcWithAddition(float.Parse(txtOneMinute.Text), Classes.StandardItem.BodyUp, mGrade, mSex, ref yylfz);
 
                                     if (yylfz > 0)
                                         labSO.Text = string.Format("{0}+{1}", csBodyUp, yylfz);
