@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -18,6 +19,7 @@ namespace galralor.Tests
 
         public static void Reset()
         {
+            RestoreConfiguration();
             if (SysGlobal.gDB != null)
                 SysGlobal.gDB.Dispose();
             File.Delete(Path.Combine(Folder, "galralor.db"));
@@ -26,6 +28,25 @@ namespace galralor.Tests
             SysGlobal.gCalculator = null;
             SysGlobal.gSchoolName = "测试大学";
             SysGlobal.gSerialKey = "";
+        }
+
+        private static readonly FieldInfo ConfigSystem = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static);
+        private static readonly object ClientConfigSystem = Loaded(ConfigSystem.GetValue(null));
+
+        private static object Loaded(object system)
+        {
+            ConfigurationManager.GetSection("inputCheck");
+            return system;
+        }
+
+        /// <summary>
+        /// Mono's System.Web, once an error table is rendered, puts its own configuration system in
+        /// place, which in the test host's domain finds none of the program's sections (the program
+        /// itself still reads them): the test host's own is put back.
+        /// </summary>
+        public static void RestoreConfiguration()
+        {
+            ConfigSystem.SetValue(null, ClientConfigSystem);
         }
 
         public static int Exec(string sql)

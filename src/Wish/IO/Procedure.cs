@@ -306,11 +306,11 @@ namespace Wish.IO
 
                         string cname = testFields2[i];
                         string ename = testFields[i];
-                        cmd.CommandText = string.Format("Update TestScore Set ModifyCount=ModifyCount+1,[{0}]=ifnull((select [{1}] from " + tempTable + " where " + tempTable + ".StudentID=TestScore.[StudentID] And " +
+                        cmd.CommandText = string.Format("Update TestScore Set ModifyCount=ModifyCount+{2},[{0}]=ifnull((select [{1}] from " + tempTable + " where " + tempTable + ".StudentID=TestScore.[StudentID] And " +
                             "(" + tempTable + ".[{1}] is not null and length(" + tempTable + ".[{1}])>0) And " +
                             tempTable + ".[{1}]+0=" + tempTable + ".[{1}]),0) " +
                             "Where StudentID in (select StudentID from " + tempTable + ")",
-                             ename, cname);
+                             ename, cname, i == 0 ? 1 : 0);//一次导入只算一次修改
                         cmd.ExecuteNonQuery();
                     }
                     ts.Commit();
