@@ -168,5 +168,25 @@ namespace galralor.Tests
             Assert.Equal("1:176.5:4600:3.4:15:-1:1 3:170:4000:3.45:12:0:1",
                 TestDb.Scalar("select group_concat(StudentID||':'||Height||':'||Lung||':'||M8001K||':'||OneMinute||':'||RightEyeC||':'||ModifyCount,' ') from TestScore where StudentID<>2"));
         }
+    
+        [Fact]
+        public void ErrorWindowAddsTheDefaultStyleOnlyWhenTheContentHasNone()
+        {
+            using (frmHtmlError frm = new frmHtmlError())
+            {
+                frm.SetErrorInfo("<p>出错</p>");
+                frm.Show();
+                Application.DoEvents();
+                string html = ErrorWindowText();
+                Assert.StartsWith("<style type='text/css'>", html);
+                Assert.EndsWith("<p>出错</p>", html);
+            }
+            using (frmHtmlError frm = new frmHtmlError())
+            {
+                frm.SetErrorInfo("<style>p{}</style><p>出错</p>");
+                frm.Show();
+                Assert.Equal("<style>p{}</style><p>出错</p>", ErrorWindowText());
+            }
+        }
     }
 }
