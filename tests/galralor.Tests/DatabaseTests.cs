@@ -173,6 +173,28 @@ namespace galralor.Tests
         }
 
         [Fact]
+        public void MainWindowMenusAskFirstThenChangeAndReload()
+        {
+            frmMain frm = new frmMain();
+            frm.Show();
+            Application.DoEvents();
+            TreeView tv = Ui.Find<TreeView>(frm, "tvClass");
+            Func<string, ToolStripMenuItem> menu = name => (ToolStripMenuItem)typeof(frmMain).GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(frm);
+            tv.SelectedNode = tv.Nodes[0].Nodes[0].Nodes[1].Nodes[0];
+            Assert.Equal(new[] { "当前班级下面包含1个学生信息，删除班级将删除这些学生信息以及学生的成绩信息，是否继续删除？" }, Ui.Run("No", () => menu("mnuDeleteNode").PerformClick()));
+            Assert.Equal(3L, TestDb.Scalar("select count(*) from Student"));
+            Ui.Run("Yes", () => menu("mnuDeleteNode").PerformClick());
+            Assert.Equal(2L, TestDb.Scalar("select count(*) from Student"));
+            Assert.Equal("A01", tv.Nodes[0].Nodes[0].Nodes.Cast<TreeNode>().Single().Tag);
+            Ui.Run("Yes", () => menu("mnuYearUpgrade").PerformClick());
+            Assert.Equal("计算机学院", tv.Nodes[0].Nodes[1].Nodes.Cast<TreeNode>().Single().Text.Substring(4));
+            Assert.Contains("再次初始化", Ui.Run("No", () => { TestDb.Exec("Update SysSettings Set SettingValue='1' Where SettingKey='Initialized'"); menu("mnuInitialize").PerformClick(); }).Single());
+            Ui.Run("Yes", () => menu("mnuClearScore").PerformClick());
+            Assert.Equal(0L, TestDb.Scalar("select count(*) from TestScore"));
+            frm.Close();
+        }
+
+        [Fact]
         public void Reader2ModelGivesObjectArrayOrNull()
         {
             Func<string, object> read = sql =>
