@@ -39,9 +39,7 @@ namespace galralor.Tests
         [Fact]
         public void SchoolTotalScoreIsTheEditFormsTotal()
         {
-            frmEditScore frm = new frmEditScore { StudentCode = "S1" };
-            frm.Show();
-            Application.DoEvents();
+            frmEditScore frm = ExportEditTests.OpenEditor("S1");
             string total = Ui.Find<Label>(frm, "labTotalScore").Text;
             string grade = Ui.Find<Label>(frm, "labGrade").Text;
             frm.Close();

@@ -130,7 +130,7 @@ namespace galralor.Tests
                 Assert.Equal("A102:J102", new XSSFWorkbook(fs).GetSheetAt(0).GetMergedRegion(0).FormatAsString());
         }
 
-        private static frmEditScore OpenEditor(string code)
+        internal static frmEditScore OpenEditor(string code)
         {
             frmEditScore frm = new frmEditScore { StudentCode = code };
             frm.Show();

@@ -31,13 +31,7 @@ namespace galralor.Tests
         }
 
         private static readonly FieldInfo ConfigSystem = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static);
-        private static readonly object ClientConfigSystem = Loaded(ConfigSystem.GetValue(null));
-
-        private static object Loaded(object system)
-        {
-            ConfigurationManager.GetSection("inputCheck");
-            return system;
-        }
+        private static readonly object ClientConfigSystem = ConfigSystem.GetValue(null);
 
         /// <summary>
         /// Mono's System.Web, once an error table is rendered, puts its own configuration system in
