@@ -87,7 +87,7 @@ namespace galralor.Tests
             Assert.Equal(27, rows[0].Length);
             Assert.Equal(new[] { "S1", "S2" }, rows.Skip(1).Take(2).Select(r => r[3]));
             Assert.Equal(Notice, rows[3][0]);
-            Assert.Equal("175.0,65.0,4500,7″2,240,15.0,,3′10,,21", string.Join(",", rows[1].Skip(11).Take(10)));
+            Assert.Equal("175.0,65.0,4500,7″2,2.40,15.0,,3′10,,21", string.Join(",", rows[1].Skip(11).Take(10)));
             Assert.Equal("3′50", rows[2][17]);
             File.Delete(mFile);
             Export(ExportType.SchoolTotal, mFile);
@@ -151,6 +151,8 @@ namespace galralor.Tests
             frmEditScore frm = OpenEditor("S1");
             Assert.Equal("张三", Ui.Find<Label>(frm, "labName").Text);
             Assert.Equal("175.0", Ui.Find<TextBox>(frm, "txtHeight").Text);
+            Assert.Equal("2.40", Ui.Find<TextBox>(frm, "txtJump").Text);
+            Assert.Equal("76", Ui.Find<Label>(frm, "labSJ").Text);
             Assert.Equal("1000米跑:", Ui.Find<Label>(frm, "labM8001K").Text);
             Assert.Equal("100+1", Ui.Find<Label>(frm, "labSM8").Text);
             Assert.Equal("100+2", Ui.Find<Label>(frm, "labSO").Text);
@@ -182,14 +184,14 @@ namespace galralor.Tests
         public void EditorInsertsNewScoresAndUpdatesExistingOnes()
         {
             frmEditScore frm = OpenEditor("S3");
-            string[] values = { "170", "60", "4000", "7.5", "230", "10.5", "3.45", "12", "5.0", "4.9", "0", "0", "0", "-1" };
+            string[] values = { "170", "60", "4000", "7.5", "2.30", "10.5", "3.45", "12", "5.0", "4.9", "0", "0", "0", "-1" };
             string[] boxes = { "txtHeight", "txtWeight", "txtLung", "txtM50", "txtJump", "txtQianQu", "txtM8001K", "txtOneMinute", "txtLeftEye", "txtRightEye", "txtLeftEyeQ", "txtRightEyeQ", "txtLeftEyeC", "txtRightEyeC" };
             for (int i = 0; i < boxes.Length; i++)
                 Ui.Find<TextBox>(frm, boxes[i]).Text = values[i];
             Ui.Find<Button>(frm, "btnOK").PerformClick();
             Assert.Equal(DialogResult.OK, frm.DialogResult);
             frm.Close();
-            Assert.Equal("170:4000:3.45:-1:0", TestDb.Scalar("select Height||':'||Lung||':'||M8001K||':'||RightEyeC||':'||ModifyCount from TestScore where StudentID=3"));
+            Assert.Equal("170:4000:2.3:3.45:-1:0", TestDb.Scalar("select Height||':'||Lung||':'||Jump||':'||M8001K||':'||RightEyeC||':'||ModifyCount from TestScore where StudentID=3"));
             frm = OpenEditor("S1");
             Ui.Find<TextBox>(frm, "txtLung").Text = "4800";
             Ui.Find<Button>(frm, "btnOK").PerformClick();

@@ -158,15 +158,17 @@ namespace galralor.Tests
         public void ScoreSheetLandsAndOutOfRangeValuesFail()
         {
             TestDb.Seed();
-            Assert.Contains("身高不在有效的取值区间", ImportThroughMainWindow(Workbook(ScoreHeader,
-                new object[] { "S3", "王五", 300, 70, 4000, 10.5, 7.5, 3.45, 12, 230, 5.0, 4.9, 0, 0, 0, 0 }), "CheckScore", "ImportScore"));
+            string errors = ImportThroughMainWindow(Workbook(ScoreHeader,
+                new object[] { "S3", "王五", 300, 70, 4000, 10.5, 7.5, 3.45, 12, 240, 5.0, 4.9, 0, 0, 0, 0 }), "CheckScore", "ImportScore");
+            Assert.Contains("身高不在有效的取值区间", errors);
+            Assert.Contains("立定跳远不在有效的取值区间", errors);
             Assert.Equal(0L, TestDb.Scalar("select count(*) from TestScore where StudentID=3"));
             string file = Workbook(ScoreHeader,
-                new object[] { "S1", "张三", 176.5, 66, 4600, 16.2, 7.1, 3.40, 15, 245, 5.1, 5.0, 0, 1, 0, -1 },
-                new object[] { "S3", "王五", 170, 70, 4000, -2.5, 7.5, 3.45, 12, 230, 5.0, 4.9, 0, 0, 0, 0 });
+                new object[] { "S1", "张三", 176.5, 66, 4600, 16.2, 7.1, 3.40, 15, 2.45, 5.1, 5.0, 0, 1, 0, -1 },
+                new object[] { "S3", "王五", 170, 70, 4000, -2.5, 7.5, 3.45, 12, 2.30, 5.0, 4.9, 0, 0, 0, 0 });
             Assert.Equal("恭喜，数据已成功导入!", ImportThroughMainWindow(file, "CheckScore", "ImportScore"));
-            Assert.Equal("1:176.5:4600:3.4:15:-1:1 3:170:4000:3.45:12:0:1",
-                TestDb.Scalar("select group_concat(StudentID||':'||Height||':'||Lung||':'||M8001K||':'||OneMinute||':'||RightEyeC||':'||ModifyCount,' ') from TestScore where StudentID<>2"));
+            Assert.Equal("1:176.5:4600:2.45:3.4:15:-1:1 3:170:4000:2.3:3.45:12:0:1",
+                TestDb.Scalar("select group_concat(StudentID||':'||Height||':'||Lung||':'||Jump||':'||M8001K||':'||OneMinute||':'||RightEyeC||':'||ModifyCount,' ') from TestScore where StudentID<>2"));
         }
     
         [Fact]

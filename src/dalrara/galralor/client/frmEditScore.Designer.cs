@@ -535,7 +535,7 @@ namespace dalrara.galralor.client
             this.label26.Name = "label26";
             this.label26.Size = new System.Drawing.Size(256, 34);
             this.label26.TabIndex = 74;
-            this.label26.Text = "立定跳远:以厘米为单位，如2米63，则输入：263";
+            this.label26.Text = "立定跳远:以米为单位，如2米63，则输入：2.63";
             // 
             // label27
             // 
