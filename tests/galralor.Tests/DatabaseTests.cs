@@ -206,6 +206,20 @@ namespace galralor.Tests
             Assert.Equal("学号", one.ColumnName);
             Assert.Equal(2, ((object[])read("select ID as RowIndex,Code as ColumnName,ClassName as Error from SchoolClass where ParentCode='00'")).Length);
             Assert.Null(read("select 1 as RowIndex,'' as ColumnName,'' as Error where 0"));
+            using (var cmd = SysGlobal.gDB.Database.CreateTextCommand("select null as ID,Jump,1 as Passed,OneMinute as Count from TestScore where StudentID=1"))
+            using (var reader = cmd.ExecuteReader())
+            {
+                ScoreModel score = (ScoreModel)SysGlobal.gDB.Database.Reader2Model(reader, typeof(ScoreModel));
+                Assert.Equal("0,2.4,True,21", string.Join(",", score.ID, score.Jump, score.Passed, score.Count));
+            }
+        }
+
+        public class ScoreModel
+        {
+            public short ID { get; set; }
+            public decimal Jump { get; set; }
+            public bool Passed { get; set; }
+            public int? Count { get; set; }
         }
     }
 }

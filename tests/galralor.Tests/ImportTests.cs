@@ -28,7 +28,7 @@ namespace galralor.Tests
 
         /// <summary>
         /// Writes a workbook whose first sheet holds the rows; strings become text cells, numbers
-        /// numeric cells and null no cell.
+        /// numeric cells and null no cell or row.
         /// </summary>
         private string Workbook(params object[][] rows)
         {
@@ -36,6 +36,8 @@ namespace galralor.Tests
             NPOI.SS.UserModel.ISheet sheet = book.CreateSheet("Sheet1");
             for (int r = 0; r < rows.Length; r++)
             {
+                if (rows[r] == null)
+                    continue;
                 NPOI.SS.UserModel.IRow row = sheet.CreateRow(r);
                 for (int c = 0; c < rows[r].Length; c++)
                 {
@@ -93,6 +95,12 @@ namespace galralor.Tests
                 new object[] { "0201", "英语1班", "02", "外语学院", 41, 4 });
             Assert.Equal("恭喜，数据已成功导入!", ImportClasses(file));
             Assert.Equal("01:00:0:0 02:00:0:0 0101:01:41:4 0102:01:42:4 0201:02:41:4", Classes());
+            // Columns are found by name, in another order or starting further right and down.
+            Assert.Equal("恭喜，数据已成功导入!", ImportClasses(Workbook(new object[] { "年级", "学制", "班级代码", "班级名称", "学院代码", "学院名称" },
+                new object[] { 43, 4, "0301", "数学1班", "03", "数学学院" })));
+            Assert.Equal("恭喜，数据已成功导入!", ImportClasses(Workbook(null, new object[] { null }.Concat(ClassHeader).ToArray(),
+                new object[] { null, "0302", "数学2班", "03", "数学学院", 44, 4 })));
+            Assert.EndsWith("0301:03:43:4 0302:03:44:4", Classes());
         }
 
         [Fact]
@@ -100,7 +108,8 @@ namespace galralor.Tests
         {
             TestDb.Exec("Insert Into SchoolClass(Code,ClassName,ParentCode,Grade,SchoolLength) Values('01','计算机学院','00',0,0),('0101','计算机1班','01',41,4)");
             Assert.Contains("此列填写内容无法读取", ImportClasses(Workbook(ClassHeader, new object[] { "0102", null, "01", "计算机学院", 41, 4 })));
-            Assert.Contains("当前Excel中的列【备注】无效", ImportClasses(Workbook(ClassHeader.Concat(new object[] { "备注" }).ToArray(), new object[] { "0102", "计算机2班", "01", "计算机学院", 41, 4, "x" })));
+            Assert.Contains("当前Excel中的列【备注&lt;选填&gt;】无效", ImportClasses(Workbook(ClassHeader.Concat(new object[] { "备注<选填>" }).ToArray(), new object[] { "0102", "计算机2班", "01", "计算机学院", 41, 4, "x" })));
+            Assert.Contains("上传的Excel中没有任何可供导入的数据", ImportClasses(Workbook()));
             Assert.Contains("班级代码在数据库中已存在", ImportClasses(Workbook(ClassHeader, new object[] { "0101", "计算机1班", "01", "计算机学院", 41, 4 })));
             Assert.Contains("学制与入学年级规则不相符", ImportClasses(Workbook(ClassHeader, new object[] { "0103", "计算机3班", "01", "计算机学院", 44, 3 })));
             Assert.Equal("01:00:0:0 0101:01:41:4", Classes());
@@ -159,12 +168,15 @@ namespace galralor.Tests
         {
             TestDb.Seed();
             string errors = ImportThroughMainWindow(Workbook(ScoreHeader,
-                new object[] { "S3", "王五", 300, 70, 4000, 10.5, 7.5, 3.45, 12, 240, 5.0, 4.9, 0, 0, 0, 0 }), "CheckScore", "ImportScore");
+                new object[] { "S3", "王五", 300, 70, 4000, 10.5, 7.5, 3.45, 12, 240, 5.0, 4.9, 0, 0, 0, 0 },
+                new object[] { "S<4>", "赵六" }), "CheckScore", "ImportScore");
             Assert.Contains("身高不在有效的取值区间", errors);
+            Assert.Contains("学号(S&lt;4&gt;)不存在", errors);
             Assert.Contains("立定跳远不在有效的取值区间", errors);
             Assert.Equal(0L, TestDb.Scalar("select count(*) from TestScore where StudentID=3"));
             string file = Workbook(ScoreHeader,
                 new object[] { "S1", "张三", 176.5, 66, 4600, 16.2, 7.1, 3.40, 15, 2.45, 5.1, 5.0, 0, 1, 0, -1 },
+                new object[] { "S3", "王五", 170, 70, 4000, -2.5, 7.5, 3.45, 12, 2.30, 5.0, 4.9, 0, 0, 0, 0 },
                 new object[] { "S3", "王五", 170, 70, 4000, -2.5, 7.5, 3.45, 12, 2.30, 5.0, 4.9, 0, 0, 0, 0 });
             Assert.Equal("恭喜，数据已成功导入!", ImportThroughMainWindow(file, "CheckScore", "ImportScore"));
             Assert.Equal("1:176.5:4600:2.45:3.4:15:-1:1 3:170:4000:2.3:3.45:12:0:1",

@@ -275,15 +275,13 @@ namespace Wish.IO
             {
                 if (this._ExcelFile.EndsWith(".xlsx", StringComparison.OrdinalIgnoreCase))
                 {
-                    FileStream x = new FileStream(this._ExcelFile, FileMode.Open);
-                    workbook = new XSSFWorkbook(x);
-                    x.Dispose();
+                    using (FileStream x = new FileStream(this._ExcelFile, FileMode.Open))
+                        workbook = new XSSFWorkbook(x);
                 }
                 else
                 {
-                    FileStream x = new FileStream(this._ExcelFile, FileMode.Open);
-                    workbook = new HSSFWorkbook(x);
-                    x.Dispose();
+                    using (FileStream x = new FileStream(this._ExcelFile, FileMode.Open))
+                        workbook = new HSSFWorkbook(x);
                 }
             }
             catch (Exception E)
@@ -306,6 +304,11 @@ namespace Wish.IO
             //检查Excel中是否设置有必选的列
             List<string> lstRequire = new List<string>();
             IRow rColumnName = fSheet.GetRow(fSheet.FirstRowNum);
+            if (null == rColumnName)
+            {
+                this._LastError = "<span style='color:#ff0000';>上传的Excel中没有任何可供导入的数据</span>";
+                return false;
+            }
             for (int i = 0; i < cItems.Count; i++)
             {
                 bool bColFind = false;
@@ -314,7 +317,7 @@ namespace Wish.IO
                 {
                     for (int j = rColumnName.FirstCellNum; j < rColumnName.LastCellNum; j++)
                     {
-                        object v = this.ReadCellValue(rColumnName.Cells[j]);
+                        object v = this.ReadCellValue(rColumnName.GetCell(j));
                         if (null == v || v.GetType() != typeof(string))
                         {
                             lstRequire.Add(string.Format("第{0}列无效", j + 1));
@@ -335,7 +338,7 @@ namespace Wish.IO
             //检查Excel中是否包含不正确的列
             for (int ci = rColumnName.FirstCellNum; ci < rColumnName.LastCellNum; ci++)
             {
-                object v = ReadCellValue(rColumnName.Cells[ci]);
+                object v = ReadCellValue(rColumnName.GetCell(ci));
                 if (null == v) continue;
                 if (v.GetType() == typeof(string))
                 {
@@ -362,11 +365,11 @@ namespace Wish.IO
                 string sError = string.Join(",", lstRequire.ToArray());//使用英文逗号是为了避免名称中有逗号的问题
                 StringBuilder sbError = new StringBuilder();
 
-                sbError.AppendFormat("<p>在Excel的{0}中未发现导入所需的如下列:</p>", fSheet.SheetName);
+                sbError.AppendFormat("<p>在Excel的{0}中未发现导入所需的如下列:</p>", HttpUtility.HtmlEncode(fSheet.SheetName));
                 sbError.AppendLine("<ul>");
                 foreach (string s in lstRequire)
                 {
-                    sbError.AppendFormat("<li style='line-height:1.5;'><span>{0}<span></li>", s);
+                    sbError.AppendFormat("<li style='line-height:1.5;'><span>{0}<span></li>", HttpUtility.HtmlEncode(s));
                 }
                 sbError.AppendLine("</ul>");
                 sbError.AppendLine("<p style='color:#ff0000;font-weight:bold;'>这可能是由于你使用的导入模板不正确所造成，请确认导入文件是否正确按照模板填写。</p>");
@@ -406,11 +409,11 @@ namespace Wish.IO
             //检查是否本表数据中有重复的项目,有的话是不允许的
             x.AppendFormat("Create Table {0}(__ID integer not null primary key autoincrement ,__ExcelID int not null,", sTempTable);
             //拼装数据列
-            IRow rColName = mSheet.GetRow(0);
+            IRow rColName = mSheet.GetRow(mSheet.FirstRowNum);
             for (int colIndex = rColName.FirstCellNum; colIndex < rColName.LastCellNum; colIndex++)
             {
                 ICell cCell = rColName.GetCell(colIndex);
-                x.AppendFormat("{0} {1} null,", QuoteIdentifier(cCell.StringCellValue), "nvarchar(512)");
+                x.AppendFormat("{0} {1} null,", QuoteIdentifier(Convert.ToString(ReadCellValue(cCell))), "nvarchar(512)");
             }
             x.Append("__Errors nvarchar(2000) null");
             x.Append(")");
@@ -430,7 +433,7 @@ namespace Wish.IO
                         for (int i = rColName.FirstCellNum; i < rColName.LastCellNum; i++)
                         {
                             ICell cCell = rColName.GetCell(i);
-                            x.AppendFormat("{0},", QuoteIdentifier(cCell.StringCellValue));
+                            x.AppendFormat("{0},", QuoteIdentifier(Convert.ToString(ReadCellValue(cCell))));
                         }
                         x.Remove(x.Length - 1, 1);
                         x.Append(") Values(@EXCEL,");
@@ -557,7 +560,7 @@ namespace Wish.IO
                                             tdData.InnerText = string.Format("第{0}行", result.GetInt32(0) + 1);
                                             trData.Cells.Add(tdData);
                                             tdData = new HtmlTableCell();
-                                            tdData.InnerHtml = string.Format("<span style='color:red'>{0}</span>", result.GetString(1));
+                                            tdData.InnerHtml = string.Format("<span style='color:red'>{0}</span>", HttpUtility.HtmlEncode(result.GetString(1)));
                                             trData.Cells.Add(tdData);
                                             tabErrors.Rows.Add(trData);
                                         }
@@ -607,6 +610,22 @@ namespace Wish.IO
             this.OnImportStep?.Invoke(ImportStepEnum.ReadExcel, mSheet.LastRowNum);
             List<ErrorRowInfo> Errors = new List<ErrorRowInfo>();
             int nValidRows = 0; //如果错误为0,证明没有任何可供导入的项目
+            //检查项按列名找到Excel中的列,列的顺序可以与配置不同
+            IRow rColName = mSheet.GetRow(mSheet.FirstRowNum);
+            int[] colIndex = new int[mItems.Count];
+            for (int c = 0; c < mItems.Count; c++)
+            {
+                colIndex[c] = -1;
+                for (int j = rColName.FirstCellNum; j < rColName.LastCellNum; j++)
+                {
+                    object h = ReadCellValue(rColName.GetCell(j));
+                    if (null != h && h.ToString().Equals(mItems.Keys[c], StringComparison.OrdinalIgnoreCase))
+                    {
+                        colIndex[c] = j;
+                        break;
+                    }
+                }
+            }
             for (int i = mSheet.FirstRowNum + 1; i <= mSheet.LastRowNum; i++)
             {
                 //处理进度报告
@@ -623,7 +642,7 @@ namespace Wish.IO
                 nValidRows++;
                 for (int c = 0; c < mItems.Count; c++)
                 {
-                    ICell cData = rData.GetCell(c);
+                    ICell cData = colIndex[c] < 0 ? null : rData.GetCell(colIndex[c]);
                     object v = ReadCellValue(cData);
                     if (null == v)
                     {
@@ -772,7 +791,7 @@ namespace Wish.IO
             {
                 HtmlTableRow trData = new HtmlTableRow();
                 HtmlTableCell tdData = new HtmlTableCell();
-                tdData.InnerText = err.RowIndex.ToString();
+                tdData.InnerText = (err.RowIndex + 1).ToString();
                 trData.Cells.Add(tdData);
                 tdData = new HtmlTableCell();
                 tdData.InnerText = err.ColumnName;

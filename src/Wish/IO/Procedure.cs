@@ -290,7 +290,7 @@ namespace Wish.IO
                 cmd.ExecuteNonQuery();
                 cmd.CommandText = "Update " + tempTable + " Set StudentID=(select ID from Student Where Student.Code=" + tempTable + ".[学号])";
                 cmd.ExecuteNonQuery();
-                cmd.CommandText = "Insert Into TestScore(StudentID) Select StudentID From " + tempTable + " where StudentID not in (select StudentID From TestScore)";
+                cmd.CommandText = "Insert Into TestScore(StudentID) Select distinct StudentID From " + tempTable + " where StudentID not in (select StudentID From TestScore)";
                 cmd.ExecuteNonQuery();
 
 

@@ -36,6 +36,7 @@ namespace Wish.Utility
             {
                 if (OnAsynchHttpResponse != null)
                     OnAsynchHttpResponse(false, res.StatusDescription);
+                res.Close();
                 return;
             }
             using (StreamReader reader = new StreamReader(res.GetResponseStream()))

@@ -47,7 +47,9 @@ namespace Wish.Utility
             }
             catch (Exception)
             {
+                _Connection?.Dispose();
                 _Connection = null;
+                throw;
             }
         }
 
@@ -134,7 +136,7 @@ namespace Wish.Utility
         public object Reader2Model(IDataReader reader, Type modelType)
         {
             List<object> retList = new List<object>();
-            Assembly execAsm = Assembly.GetExecutingAssembly();
+            Assembly execAsm = modelType.Assembly;
             PropertyInfo[] properties = modelType.GetProperties();
             while (reader.Read())
             {
@@ -150,7 +152,7 @@ namespace Wish.Utility
                             if (property.PropertyType == typeof(int) || property.PropertyType == typeof(short) ||
                                 property.PropertyType == typeof(long) || property.PropertyType == typeof(float) ||
                                 property.PropertyType == typeof(double) || property.PropertyType == typeof(byte))
-                                property.SetValue(model, (int)0, null);
+                                property.SetValue(model, Convert.ChangeType(0, property.PropertyType), null);
                             else
                                 property.SetValue(model, null, null);
                         }
@@ -170,6 +172,8 @@ namespace Wish.Utility
                                 property.SetValue(model, float.Parse(value.ToString()), null);
                             else if (property.PropertyType == typeof(double))
                                 property.SetValue(model, double.Parse(value.ToString()), null);
+                            else if (property.PropertyType != typeof(string))
+                                property.SetValue(model, Convert.ChangeType(value, Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType), null);
                             else
                                 property.SetValue(model, value.ToString(), null);
                         }
