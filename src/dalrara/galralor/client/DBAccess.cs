@@ -171,6 +171,10 @@ namespace dalrara.galralor.client
         {
             using (SQLiteCommand cmd = db.CreateTextCommand())
             {
+                cmd.CommandText = "delete from TestScore Where StudentID in (select ID from Student Where ClassID=@ClassID)";
+                cmd.Parameters.AddWithValue("@ClassID", classId);
+                cmd.ExecuteNonQuery();
+                cmd.Parameters.Clear();
                 cmd.CommandText = "delete from Student Where ClassID=@ClassID";
                 cmd.Parameters.AddWithValue("@ClassID", classId);
                 cmd.ExecuteNonQuery();
@@ -370,8 +374,12 @@ namespace dalrara.galralor.client
         public void YearUpgrade()
         {
             using (SQLiteCommand cmd = db.CreateTextCommand())
+            using (SQLiteTransaction trans = db.Connection.BeginTransaction())
             {
+                cmd.Transaction = trans;
                 cmd.CommandText = "Update SchoolClass Set Grade=Grade+1 Where ParentCode<>'00'";
+                cmd.ExecuteNonQuery();
+                cmd.CommandText = "Delete From TestScore Where StudentID in (Select ID From Student Where ClassID in (Select ID From SchoolClass Where Grade>40+SchoolLength))";
                 cmd.ExecuteNonQuery();
                 cmd.CommandText = "Delete From Student Where ClassID in (Select ID From SchoolClass Where Grade>40+SchoolLength)";
                 cmd.ExecuteNonQuery();
@@ -379,6 +387,8 @@ namespace dalrara.galralor.client
                 cmd.ExecuteNonQuery();
                 cmd.CommandText = "Update Student Set Grade=(Select Grade From SchoolClass Where Student.ClassID=SchoolClass.ID)";
                 cmd.ExecuteNonQuery();
+                trans.Commit();
+                cmd.Transaction = null;
                 cmd.CommandText = "vacuum";
                 cmd.ExecuteNonQuery();
             }

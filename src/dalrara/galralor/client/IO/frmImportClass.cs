@@ -32,15 +32,20 @@ namespace dalrara.galralor.client.IO
 
             try
             {
-                // Opening with FileShare.Read fails when another process holds the file for
-                // writing, such as while it is open in Excel. Any failure here is reported as that
-                // case.
+                // Opening with FileShare.Read fails with an IOException when another process holds
+                // the file for writing, such as while it is open in Excel. Other failures show
+                // their own message.
                 FileStream fs = new FileStream(txtFile.Text, FileMode.Open, FileAccess.Read, FileShare.Read);
                 fs.Dispose();
             }
-            catch (Exception)
+            catch (IOException)
             {
                 MessageBox.Show(this, "其他程序已经打开这个文件,请关闭程序后使用此文件", "导入", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return;
+            }
+            catch (Exception E)
+            {
+                MessageBox.Show(this, E.Message, "导入", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
 
@@ -81,10 +86,17 @@ namespace dalrara.galralor.client.IO
         {
             if (dlgSave.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
-                // Copies the bundled template over any existing file at the chosen path. File.Copy
-                // throws if the template is missing.
-                File.Copy(Path.Combine(Application.StartupPath,"Template\\班级导入模板.xlsx"), dlgSave.FileName, true);
-                Process.Start(dlgSave.FileName);
+                // Copies the bundled template over any existing file at the chosen path. A missing
+                // template or a target held by another program shows the error message.
+                try
+                {
+                    File.Copy(Path.Combine(Application.StartupPath,"Template\\班级导入模板.xlsx"), dlgSave.FileName, true);
+                    Process.Start(dlgSave.FileName);
+                }
+                catch (Exception E)
+                {
+                    MessageBox.Show(this, E.Message, "导入", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                }
             }
         }
 
