@@ -38,7 +38,7 @@ namespace dalrara.galralor.client
         private void NDecKeyPress(object sender, KeyPressEventArgs e)
         {
             #region 判断输入的字符是否为数字
-            if (e.KeyChar == 08)
+            if (e.KeyChar == (char)Keys.Back)
             {
                 //退格键
             }
@@ -76,7 +76,7 @@ namespace dalrara.galralor.client
         private void DecKeyPress(object sender, KeyPressEventArgs e)
         {
             #region 判断输入的字符是否为数字
-            if (e.KeyChar == 08)
+            if (e.KeyChar == (char)Keys.Back)
             {
                 //退格键
             }
@@ -104,7 +104,7 @@ namespace dalrara.galralor.client
         private void IntKeyPress(object sender, KeyPressEventArgs e)
         {
             #region 判断输入的字符是否为数字
-            if (e.KeyChar == 08)
+            if (e.KeyChar == (char)Keys.Back)
             {
                 //退格键
             }
@@ -117,7 +117,7 @@ namespace dalrara.galralor.client
         private void NIntKeyPress(object sender, KeyPressEventArgs e)
         {
             #region 判断输入的字符是否为数字
-            if (e.KeyChar == 08)
+            if (e.KeyChar == (char)Keys.Back)
             {
                 //退格键
             }
@@ -276,8 +276,8 @@ namespace dalrara.galralor.client
             byte csQianqu = 0;
             byte cs8001k = 0;
             byte csBodyUp = 0;
-            byte yylfz = 0;
-            byte tjyyf = 0;
+            byte csBodyUpAddition = 0;
+            byte cs8001kAddition = 0;
             // Score labels are blanked on each pass, so a box that fails leaves its score empty
             // instead of stale.
             labSHW.Text = "";
@@ -357,17 +357,17 @@ namespace dalrara.galralor.client
                                 case "M8001K":
                                     // A bonus greater than zero is shown as "score+bonus" and also
                                     // counted in the total.
-                                    cs8001k = SysGlobal.gCalculator.CalcWithAddition(float.Parse(txtM8001K.Text), Classes.StandardItem.M1000, mGrade, mSex, ref tjyyf);
-                                    if (tjyyf > 0)
-                                        labSM8.Text = string.Format("{0}+{1}", cs8001k, tjyyf);
+                                    cs8001k = SysGlobal.gCalculator.CalcWithAddition(float.Parse(txtM8001K.Text), Classes.StandardItem.M1000, mGrade, mSex, ref cs8001kAddition);
+                                    if (cs8001kAddition > 0)
+                                        labSM8.Text = string.Format("{0}+{1}", cs8001k, cs8001kAddition);
                                     else
                                         labSM8.Text = cs8001k.ToString();
                                     break;
                                 case "OneMinute":
-                                    csBodyUp = SysGlobal.gCalculator.CalcWithAddition(float.Parse(txtOneMinute.Text), Classes.StandardItem.BodyUp, mGrade, mSex, ref yylfz);
+                                    csBodyUp = SysGlobal.gCalculator.CalcWithAddition(float.Parse(txtOneMinute.Text), Classes.StandardItem.BodyUp, mGrade, mSex, ref csBodyUpAddition);
 
-                                    if (yylfz > 0)
-                                        labSO.Text = string.Format("{0}+{1}", csBodyUp, yylfz);
+                                    if (csBodyUpAddition > 0)
+                                        labSO.Text = string.Format("{0}+{1}", csBodyUp, csBodyUpAddition);
                                     else
                                         labSO.Text = csBodyUp.ToString();
                                     break;
@@ -382,7 +382,7 @@ namespace dalrara.galralor.client
             // The weights 0.15+0.15+0.20+0.10+0.10+0.20+0.10 add to 1.0, and the two bonus scores
             // are added unweighted on top. For example, BMI 100, lung 80, 50 m 70, jump 90, reach
             // 60, run 75 and strength 85 with bonus 2 give 79.5+2 = 81.5.
-            float totalP = (float)Math.Round(csBMI * 0.15f + csLung * 0.15f + csM50 * 0.20f + csJump * 0.10f + csQianqu * 0.10f + cs8001k * 0.20f + csBodyUp * 0.10f + yylfz + tjyyf, 1);
+            float totalP = (float)Math.Round(csBMI * 0.15f + csLung * 0.15f + csM50 * 0.20f + csJump * 0.10f + csQianqu * 0.10f + cs8001k * 0.20f + csBodyUp * 0.10f + csBodyUpAddition + cs8001kAddition, 1);
             string grade = SysGlobal.gCalculator.TotalScoreGrade(totalP);
             labTotalScore.Text = string.Format("{0:F01}", totalP);
             labGrade.Text = grade;
