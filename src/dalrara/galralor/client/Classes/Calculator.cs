@@ -106,7 +106,7 @@ namespace dalrara.galralor.client.Classes
                                     bodyItem.High = bodyHigh;
                                     bodyItem.Grade = reader.GetString(1);
                                     // BodyUp is a whole count, read as a byte.
-                                    bodyItem.Low = (float)reader.GetByte(6);
+                                    bodyItem.Low = reader.GetByte(6);
                                     body.Add(bodyItem);
 
                                     bodyHigh = bodyItem.Low;// 赋值给下一次循环使用

@@ -74,7 +74,7 @@ namespace dalrara.galralor.client.Classes
                                ref int pRowIdx)
         {
             var cs = pSheet.Workbook.CreateCellStyle() as NPOI.XSSF.UserModel.XSSFCellStyle;
-            cs.DataFormat = (short)0xe;//设置日期格式
+            cs.DataFormat = 0xe;//设置日期格式
 
             int outCount = 0;
             foreach (DataRow dr in pData.Rows)
@@ -135,7 +135,7 @@ namespace dalrara.galralor.client.Classes
                 cell.SetCellValue(dalrara.galralor.client.Properties.Resources.ERR_UNAUTH_EXCEL);
                 var llFont = pSheet.Workbook.CreateFont() as NPOI.XSSF.UserModel.XSSFFont;
                 llFont.FontHeightInPoints = 12;
-                llFont.Color = (short)10;
+                llFont.Color = NPOI.SS.UserModel.IndexedColors.Red.Index;
                 var llStyle = pSheet.Workbook.CreateCellStyle();
                 llStyle.SetFont(llFont);
                 cell.CellStyle = llStyle;

@@ -31,14 +31,12 @@ namespace dalrara.galralor.client.Classes
 
         public bool M8001KHasAddition(float result)
         {
-            var tmp = this[StandardItem.M1000].Standard.Where(c=>c.Score == 100);
-            return result < tmp.FirstOrDefault().Low;
+            return result < this[StandardItem.M1000].Standard.Where(c=>c.Score == 100).FirstOrDefault().Low;
         }
 
         public bool OneMinuteHasAddition(byte result)
         {
-            var tmp = this[StandardItem.BodyUp].Standard.Where(c => c.Score == 100);
-            return result > tmp.FirstOrDefault().Low;
+            return result > this[StandardItem.BodyUp].Standard.Where(c => c.Score == 100).FirstOrDefault().Low;
         }
     }
 
