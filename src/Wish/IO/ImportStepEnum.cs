@@ -1,8 +1,7 @@
 namespace Wish.IO
 {
     /// <summary>
-    /// Members are declared in the order the paragraph gives for staged import: read, temp, check,
-    /// write.
+    /// Members are declared in the order the import runs its steps: read, temp, check, write.
     /// </summary>
     public enum ImportStepEnum
     {

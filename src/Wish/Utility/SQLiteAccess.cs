@@ -8,17 +8,17 @@ using System.Data.SQLite;
 namespace Wish.Utility
 {
     /// <summary>
-    /// 操作SQLite数据库的类，读数据库时密码设置为空字符串即可，写数据库时密码设置为SQLiteAccess.gDBCPD
+    /// 操作SQLite数据库的类，读数据库时密码设置为空字符串即可，写数据库时密码设置为SQLiteAccess.gDBPassword
     /// </summary>
 	public class SQLiteAccess : IDisposable
 	{
-        public static string gDBCPD = string.Empty;
+        public static string gDBPassword = string.Empty;
         private SQLiteConnection _Connection;
 
         public SQLiteAccess()
         {
             string dir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
-            Open(Path.Combine(dir, "galralor.db"), SQLiteAccess.gDBCPD);
+            Open(Path.Combine(dir, "galralor.db"), SQLiteAccess.gDBPassword);
         }
 
         public SQLiteAccess(string dbFile)
